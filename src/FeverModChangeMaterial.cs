@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour; adding it to an object changes nothing.
+/// </summary>
+public class FeverModChangeMaterial : MonoBehaviour
+{
+    
+}
