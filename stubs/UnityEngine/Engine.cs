@@ -119,7 +119,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.step / 1000f;
-        public static float time => Engine.now / 1000f;
     }
 
     /// <summary>

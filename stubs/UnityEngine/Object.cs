@@ -64,7 +64,7 @@ namespace UnityEngine
         private static object Remap(object value, Dictionary<object, object> map)
         {
             if (value != null && map.TryGetValue(value, out var mapped)) return mapped;
-            if (!(value is IList list) || value is string) return value;
+            if (!(value is IList list)) return value;
             // Arrays and lists are serialised by value: each clone gets its own.
             var copy = value is System.Array array
                 ? (IList)System.Array.CreateInstance(array.GetType().GetElementType(), array.Length)
