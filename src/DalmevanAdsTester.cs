@@ -33,7 +33,11 @@ public class DalmevanAdsTester : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
+#if UNITY_IOS
+        InitIosTestAdUnits();
+#else
         InitAndroidTestAdUnits();
+#endif
         InitNetworkAdsButtons();
     }
 

@@ -19,6 +19,14 @@ public class GameManager : MonoBehaviour
         EventsManager.OnMissileCollision += OnMissileCollision;
     }
 
+    private void OnDestroy()
+    {
+        EventsManager.OnStartGame -= OnStartGame;
+        EventsManager.OnRetryGame -= OnStartGame;
+        EventsManager.OnGameOver -= OnGameOver;
+        EventsManager.OnMissileCollision -= OnMissileCollision;
+    }
+
     private void OnStartGame()
     {
         score = 0;

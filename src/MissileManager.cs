@@ -70,6 +70,18 @@ public class MissileManager : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        EventsManager.OnShowMainMenu -= OnShowMainMenu;
+        EventsManager.OnStartGame -= OnStartGame;
+        EventsManager.OnRetryGame -= OnStartGame;
+        EventsManager.OnGameOver -= OnGameOver;
+        EventsManager.OnMissileCollision -= OnMissileCollision;
+        EventsManager.OnDestroyMissile -= OnDestroyMissile;
+        EventsManager.OnEndFeverMod -= OnEndFeverMod;
+        EventsManager.OnSetFov -= OnSetFov;
+    }
+
     private void OnSetFov(float obj)
     {
         // Kills any running scale tween first so consecutive field-of-view changes do not fight
