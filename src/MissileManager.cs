@@ -199,11 +199,11 @@ public class MissileManager : MonoBehaviour
             Vector3 randomPos = spawnList[spawnList.Count - 1].position + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
             if (getRotation)
             {
-                missileObj = Instantiate(prefab, randomPos, spawnList[spawnList.Count - 1].transform.rotation) as GameObject;
+                missileObj = Instantiate(prefab, randomPos, spawnList[spawnList.Count - 1].transform.rotation);
             }
             else
             {
-                missileObj = Instantiate(prefab, randomPos, Quaternion.identity) as GameObject;
+                missileObj = Instantiate(prefab, randomPos, Quaternion.identity);
             }
             missileObj.name = "Missile " + Random.Range(0, 1000);
             listMissiles.Add(missileObj);
@@ -315,7 +315,7 @@ public class MissileManager : MonoBehaviour
         missileID = Mathf.Clamp(missileID, 0, missilePrefabs.Length - 1);
 
         GameObject missileObj;
-        missileObj = Instantiate(missilePrefabs[missileID], position, rotation) as GameObject;
+        missileObj = Instantiate(missilePrefabs[missileID], position, rotation);
         listMissiles.Add(missileObj);
     }
 
