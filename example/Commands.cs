@@ -35,9 +35,9 @@ public static class Commands
             case "retry": EventsManager.SetRetryGame(); break;
             case "over": EventsManager.SetGameOver(); break;
             case "menu": EventsManager.SetShowMainMenu(); break;
-            case "fever on": EventsManager.feverUnabled = true; break;
+            case "fever on": EventsManager.feverEnabled = true; break;
             case "fever off":
-                EventsManager.feverUnabled = false;
+                EventsManager.feverEnabled = false;
                 EventsManager.SetEndFeverMod();
                 break;
             case "destroy": EventsManager.SetDestroyMissile(missiles[0]); break;

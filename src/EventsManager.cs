@@ -8,7 +8,7 @@ public class EventsManager
 {
     public enum AddPointType { MissileCollision }
 
-    public static bool feverUnabled = false;
+    public static bool feverEnabled = false;
 
     public static event Action OnShowMainMenu;
     public static event Action OnStartGame;

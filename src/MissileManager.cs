@@ -235,18 +235,18 @@ public class MissileManager : MonoBehaviour
 
             if (random < 0.4f)
             {
-                missileSinceLevelStart += SpawnObjects(1, missilePrefab, true, EventsManager.feverUnabled);
+                missileSinceLevelStart += SpawnObjects(1, missilePrefab, true, EventsManager.feverEnabled);
             }
             else if (random < 0.8f)
             {
-                missileSinceLevelStart += SpawnObjects(1, missileFast1Prefab, true, EventsManager.feverUnabled);
+                missileSinceLevelStart += SpawnObjects(1, missileFast1Prefab, true, EventsManager.feverEnabled);
             }
             else
             {
-                missileSinceLevelStart += SpawnObjects(1, missileFast2Prefab, true, EventsManager.feverUnabled);
+                missileSinceLevelStart += SpawnObjects(1, missileFast2Prefab, true, EventsManager.feverEnabled);
             }
 
-            if (!EventsManager.feverUnabled)
+            if (!EventsManager.feverEnabled)
             {
                 yield return new WaitForSeconds(1);
             }
@@ -254,12 +254,12 @@ public class MissileManager : MonoBehaviour
             {
                 yield return new WaitForSeconds(0.3f);
             }
-            if (!EventsManager.feverUnabled)
+            if (!EventsManager.feverEnabled)
             {
                 // Outside fever mode the live count is held below missileSinceLevelStart+3 clamped
                 // to 3..10, e.g. 3 after 0 spawns and 10 from 7 spawns on; the loop stops waiting
                 // as soon as fever starts.
-                while (missileTotal >= Mathf.Clamp(missileSinceLevelStart + 3, 3, 10) && !EventsManager.feverUnabled)
+                while (missileTotal >= Mathf.Clamp(missileSinceLevelStart + 3, 3, 10) && !EventsManager.feverEnabled)
                 {
                     yield return new WaitForSeconds(1);
                 }

@@ -16,7 +16,7 @@ public abstract class SceneTest : System.IDisposable
     {
         foreach (var f in typeof(EventsManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
             if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-        EventsManager.feverUnabled = false;
+        EventsManager.feverEnabled = false;
         MissileManager.missileTotal = 0;
         Features.maxMissileCollision = 0;
         WWW.offline = false;
